@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// States for the boiler: INIT, BROKE and NORMAL.
+/// </summary>
+public enum BoilerState {
+    INIT,
+    BROKE,
+    NORMAL
+}
