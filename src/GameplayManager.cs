@@ -202,8 +202,8 @@ public class GameplayManager : MonoBehaviour
             int random = Random.Range(0, interactableObjectsNearPlayer.Count);
             interactableObjectsNearPlayer[random].isActive = true;
             breakTimer = 0;
-            // Random.Range with integers excludes the maximum, so this is always 5 seconds.
-            timeToBreak = Random.Range(5, 6);
+            // The float overload, so the next break comes 5 to 6 seconds later.
+            timeToBreak = Random.Range(5f, 6f);
             SetWarningSigns();
             currentBrokenObjects++;
         }

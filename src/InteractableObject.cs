@@ -59,9 +59,8 @@ public class InteractableObject : MonoBehaviour
         {
             GameObject gameObject = Instantiate(objectHolder);
             CommandObject temporalObject = new CommandObject();
-            // The int overload excludes the maximum, so the last entry in the list is never
-            // picked.
-            KeyCode keyCode = keyCodeList[Random.Range(0, keyCodeList.Count - 1)];
+            // The int overload excludes the maximum, so any entry in the list can be picked.
+            KeyCode keyCode = keyCodeList[Random.Range(0, keyCodeList.Count)];
             temporalObject.gameObject = gameObject;
             temporalObject.spriteRenderer = gameObject.GetComponent<SpriteRenderer>();
             temporalObject.spriteRenderer.sprite = ReturnSpriteAccoringToKey(keyCode);
@@ -74,6 +73,7 @@ public class InteractableObject : MonoBehaviour
         }
         currentCommand = 0;
         timer = 0;
+        triesCounter = 0;
         state = CommandState.RUNNING;
         timerText.enabled = true;
         timerText.transform.position = new Vector3(startPosition.x - 0.45f , objectHolder.transform.position.y, objectHolder.transform.position.z);

@@ -8,9 +8,11 @@ public class lifes : MonoBehaviour {
     public GameObject[] heartPieces;
 
     public void HeartOff() {
-        this.lives--;
-        // The index is lives after the decrement, so from 6 piece 5 turns off; at 0 lives it goes
-        // negative.
+        if (this.lives > 0) {
+            this.lives--;
+        }
+        // The index is lives after the decrement, so from 6 piece 5 turns off; at 0 lives piece 0
+        // stays off.
         if (this.lives < 6) {
             this.heartPieces[this.lives].SetActive(false);
         }

@@ -147,6 +147,7 @@ public class GameTests
     {
         Host.Load("GameScene");
         Play("2.1");
+        Assert.InRange(manager.timeToBreak, 5.0001f, 6);
         Play("30");
         Assert.Equal(3, manager.interactableObjects.Count(o => o.isActive));
     }
@@ -218,6 +219,7 @@ public class GameTests
     [Theory]
     [InlineData("mistakes", 6, 5)]
     [InlineData("countdown", 6, 5)]
+    [InlineData("countdown", 0, 0)]
     public void Repairing_FailsOnThreeMistakesOrTheCountdownAndCostsAHeart(string how, int lives, int livesAfter)
     {
         var prompt = OpenPrompt();
@@ -244,6 +246,20 @@ public class GameTests
         Assert.False(prompt.isActive || prompt.canBeActivated);
     }
 
+    [Fact]
+    public void Repairing_EachPromptStartsWithNoMistakes()
+    {
+        var prompt = OpenPrompt();
+        Mistakes(prompt, 3);
+        Play("10.1");
+        prompt.isActive = true;
+        Play("", "Space", "0.1");
+        Assert.Equal(0, prompt.triesCounter);
+        Mistakes(prompt, 3);
+        Assert.Equal(GameState.WALKING, manager.gameState);
+        Assert.Equal(4, manager.player.lifes.lives);
+    }
+
     [Theory]
     [InlineData(0.5f, 4, 3, 0.1f)]
     [InlineData(0.6f, 6, 4, 0.08f)]
@@ -256,6 +272,22 @@ public class GameTests
         Assert.Equal(keys, prompt.commandObjects.Count);
         Assert.Equal(cap, manager.maxBrokenObjects);
         Assert.Equal(percentage, manager.percentage);
+    }
+
+    [Fact]
+    public void Repairing_PromptsCanAskForEveryKey()
+    {
+        Host.Load("GameScene");
+        Play("");
+        var prompt = Prompt("Baby");
+        var asked = new HashSet<KeyCode>();
+        for (int i = 0; i < 10; i++)
+        {
+            prompt.totalCommands = 8;
+            prompt.UpdateInit();
+            asked.UnionWith(prompt.commandObjects.Select(c => c.keyCode));
+        }
+        Assert.Contains(KeyCode.DownArrow, asked);
     }
 
     [Theory]
