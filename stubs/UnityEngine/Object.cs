@@ -37,7 +37,7 @@ namespace UnityEngine
             return (T)copies[original];
         }
 
-        static GameObject Copy(GameObject original, Transform parent, Dictionary<Object, Object> copies)
+        static void Copy(GameObject original, Transform parent, Dictionary<Object, Object> copies)
         {
             var copy = new GameObject(original.name) { tag = original.tag, active = original.active };
             copies[original] = copy;
@@ -64,7 +64,6 @@ namespace UnityEngine
             {
                 Copy(child.gameObject, copy.transform, copies);
             }
-            return copy;
         }
 
         /// <summary>Removes the object at the end of the frame.</summary>
