@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public enum CharirState {
+public enum ChairState {
     INIT,
     BROKE,
     NORMAL
@@ -12,7 +12,7 @@ public enum CharirState {
 /// </summary>
 public class Chair : MonoBehaviour {
 
-    public CharirState state;
+    public ChairState state;
 
     public InteractableObject interactableObject;
 
@@ -21,7 +21,7 @@ public class Chair : MonoBehaviour {
     public void UpdateInit() {
         interactableObject = gameObject.transform.Find("InteractableObject").GetComponent<InteractableObject>();
         interactableObject.isActive = false;
-        state = CharirState.NORMAL;
+        state = ChairState.NORMAL;
         interactableObject.canBeActivated = true;
     }
 
@@ -32,7 +32,7 @@ public class Chair : MonoBehaviour {
     public void UpdateBroke() {
         if (interactableObject.state == CommandState.FINISH) {
             interactableObject.state = CommandState.WAITING_TO_ENTER;
-            state = CharirState.NORMAL;
+            state = ChairState.NORMAL;
             interactableObject.isActive = false;
             audioSource.Stop();
         }
@@ -43,20 +43,20 @@ public class Chair : MonoBehaviour {
     /// </summary>
     public void UpdateNormal() {
         if (interactableObject.isActive) {
-            state = CharirState.BROKE;
+            state = ChairState.BROKE;
             audioSource.Play();
         }
     }
 
     void Update() {
         switch (state) {
-        case CharirState.INIT:
+        case ChairState.INIT:
             UpdateInit();
             break;
-        case CharirState.BROKE:
+        case ChairState.BROKE:
             UpdateBroke();
             break;
-        case CharirState.NORMAL:
+        case ChairState.NORMAL:
             UpdateNormal();
             break;
         default:

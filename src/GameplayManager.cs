@@ -49,8 +49,8 @@ public class GameplayManager : MonoBehaviour
         playerMovement = player.GetComponent<Movement>();
         interactableObjects = new List<InteractableObject>();
         // Objects carry the tag on a parent, so the component is looked up in children.
-        GameObject[] temporalObjects = GameObject.FindGameObjectsWithTag("InteractableObject");
-        foreach (var item in temporalObjects)
+        GameObject[] taggedObjects = GameObject.FindGameObjectsWithTag("InteractableObject");
+        foreach (var item in taggedObjects)
         {
             InteractableObject temporalInteractableObject = item.GetComponentInChildren<InteractableObject>();
             interactableObjects.Add(temporalInteractableObject);
@@ -74,7 +74,7 @@ public class GameplayManager : MonoBehaviour
     /// Rebuilds the list each call with inactive, activatable objects whose x is within radius of
     /// the player.
     /// </summary>
-    public void FillListWithInteractableObjectsNearPlayerThatAreBroken()
+    public void FillListWithInteractableObjectsNearPlayerThatCanBreak()
     {
         interactableObjectsNearPlayer = new List<InteractableObject>();
         for (int i = 0; i < interactableObjects.Count; i++)
@@ -192,7 +192,7 @@ public class GameplayManager : MonoBehaviour
                 breakTimer = 0;
                 return;
             }
-            FillListWithInteractableObjectsNearPlayerThatAreBroken();
+            FillListWithInteractableObjectsNearPlayerThatCanBreak();
             if(interactableObjectsNearPlayer.Count == 0)
             {
                 // The timer is not reset here, so the check retries every frame until an object
@@ -209,7 +209,7 @@ public class GameplayManager : MonoBehaviour
         }
     }
 
-    public bool IsThereABorkenObject()
+    public bool IsThereABrokenObject()
     {
         for (int i = 0; i < interactableObjects.Count; i++)
         {
@@ -251,12 +251,12 @@ public class GameplayManager : MonoBehaviour
         {
             if (interactableObjects[i].isActive)
             {
-                float objectXPositionPos = interactableObjects[i].gameObject.transform.position.x;
+                float objectXPosition = interactableObjects[i].gameObject.transform.position.x;
                 // Objects within 3.5 units of the camera x count as on screen and show no warning.
-                if (!((mainCamera.transform.position.x - 3.5f < objectXPositionPos) && (objectXPositionPos < mainCamera.transform.position.x + 3.5f)))
+                if (!((mainCamera.transform.position.x - 3.5f < objectXPosition) && (objectXPosition < mainCamera.transform.position.x + 3.5f)))
                 {
                     // Side is judged relative to the player, not the camera.
-                    if(objectXPositionPos < player.transform.position.x)
+                    if(objectXPosition < player.transform.position.x)
                     {
                         isThereABrokenObjectToTheLeft = true;
                     }
@@ -357,7 +357,7 @@ public class GameplayManager : MonoBehaviour
         }
 
         // The damage timer grows whenever any object is broken and never decays on its own.
-        if (IsThereABorkenObject())
+        if (IsThereABrokenObject())
         {
             repairTimer += Time.deltaTime;
             if(repairTimer >= totalTimeToRepair)

@@ -57,19 +57,19 @@ public class InteractableObject : MonoBehaviour
 
         for (int i = 0; i < totalCommands; i++)
         {
-            GameObject gameObject = Instantiate(objectHolder);
-            CommandObject temporalObject = new CommandObject();
+            GameObject keyObject = Instantiate(objectHolder);
+            CommandObject commandObject = new CommandObject();
             // The int overload excludes the maximum, so any entry in the list can be picked.
             KeyCode keyCode = keyCodeList[Random.Range(0, keyCodeList.Count)];
-            temporalObject.gameObject = gameObject;
-            temporalObject.spriteRenderer = gameObject.GetComponent<SpriteRenderer>();
-            temporalObject.spriteRenderer.sprite = ReturnSpriteAccoringToKey(keyCode);
-            temporalObject.spriteRenderer.enabled = true;
-            temporalObject.gameObject.SetActive(true);
-            temporalObject.keyCode = keyCode;
+            commandObject.gameObject = keyObject;
+            commandObject.spriteRenderer = keyObject.GetComponent<SpriteRenderer>();
+            commandObject.spriteRenderer.sprite = ReturnSpriteAccordingToKey(keyCode);
+            commandObject.spriteRenderer.enabled = true;
+            commandObject.gameObject.SetActive(true);
+            commandObject.keyCode = keyCode;
             Vector3 cameraPos = GameObject.FindGameObjectWithTag("MainCamera").transform.position;
-            temporalObject.gameObject.transform.position = new Vector3(cameraPos.x + (-x + 0.32f * i), 0, -5);
-            commandObjects.Add(temporalObject);
+            commandObject.gameObject.transform.position = new Vector3(cameraPos.x + (-x + 0.32f * i), 0, -5);
+            commandObjects.Add(commandObject);
         }
         currentCommand = 0;
         timer = 0;
@@ -81,7 +81,7 @@ public class InteractableObject : MonoBehaviour
         timeToComplete = 10;
     }
 
-    public Sprite ReturnSpriteAccoringToKey(KeyCode keyCode)
+    public Sprite ReturnSpriteAccordingToKey(KeyCode keyCode)
     {
         for (int i = 0; i < buttonSprites.Length; i++)
         {
