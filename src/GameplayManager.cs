@@ -52,8 +52,7 @@ public class GameplayManager : MonoBehaviour
         GameObject[] taggedObjects = GameObject.FindGameObjectsWithTag("InteractableObject");
         foreach (var item in taggedObjects)
         {
-            InteractableObject temporalInteractableObject = item.GetComponentInChildren<InteractableObject>();
-            interactableObjects.Add(temporalInteractableObject);
+            interactableObjects.Add(item.GetComponentInChildren<InteractableObject>());
         }
         gameState = GameState.WALKING;
         timeToBreak = 2;
@@ -352,7 +351,7 @@ public class GameplayManager : MonoBehaviour
         if (playerMovement.hasChangeScene && playerMovement.canMove)
         {
             SetWarningSigns();
-            audioManager.CreateSFXWithClipName(whooshClips[Random.Range(0, whooshClips.Length)].name.ToString());
+            audioManager.CreateSFXWithClipName(whooshClips[Random.Range(0, whooshClips.Length)].name);
             playerMovement.hasChangeScene = false;
         }
 
